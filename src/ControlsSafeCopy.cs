@@ -105,7 +105,7 @@ public class ControlsSafeCopy : MonoBehaviour {
 			// steps).
 			if (jumpForce < 30){
 				jumpForce += 1.5f;
-				torso.renderer.material.color = new Color (torso.renderer.material.color.r + 0.02f, torso.renderer.material.color.g, torso.renderer.material.color.g, torso.renderer.material.color.a);
+				torso.renderer.material.color = new Color (torso.renderer.material.color.r + 0.02f, torso.renderer.material.color.g, torso.renderer.material.color.b, torso.renderer.material.color.a);
 			}
 		}
 		else{

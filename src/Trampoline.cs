@@ -46,16 +46,14 @@ public class Trampoline : MonoBehaviour {
 			// = 150, from a point 5 units below the torso within radius 15.
 			other.transform.parent.rigidbody.AddExplosionForce((10 + other.transform.parent.rigidbody.velocity.magnitude)*10, other.transform.position - new Vector3(0,5,0), 15);
 			pulse = true;
-			// Random.Range with ints excludes the max, so the last clip is never picked, and an
-			// array with one clip would give an empty range.
-			audio.clip = trampolineSounds[Random.Range(0, trampolineSounds.Length - 1)];
+			audio.clip = trampolineSounds[Random.Range(0, trampolineSounds.Length)];
 			audio.Play();
 		}
 		if(other.tag == "feetBall")
 		{
 			other.rigidbody.AddExplosionForce((10 + other.rigidbody.velocity.magnitude)*10, other.transform.position - new Vector3(0,5,0), 15);
 			pulse = true;
-			audio.clip = trampolineSounds[Random.Range(0, trampolineSounds.Length - 1)];
+			audio.clip = trampolineSounds[Random.Range(0, trampolineSounds.Length)];
 			audio.Play();
 		}
 		if(other.tag == "Ball")
@@ -64,21 +62,21 @@ public class Trampoline : MonoBehaviour {
 			// larger base (50+v)*3 and radius 20.
 			other.rigidbody.AddExplosionForce((50 + other.rigidbody.velocity.magnitude)*3, transform.position - new Vector3(0,5,0), 20);
 			pulse = true;
-			audio.clip = trampolineSounds[Random.Range(0, trampolineSounds.Length - 1)];
+			audio.clip = trampolineSounds[Random.Range(0, trampolineSounds.Length)];
 			audio.Play();
 		}
 		if(other.tag == "Tupperware")
 		{
 			other.rigidbody.AddExplosionForce((50 + other.rigidbody.velocity.magnitude)*3, transform.position - new Vector3(0,5,0), 20);
 			pulse = true;
-			audio.clip = trampolineSounds[Random.Range(0, trampolineSounds.Length - 1)];
+			audio.clip = trampolineSounds[Random.Range(0, trampolineSounds.Length)];
 			audio.Play();
 		}
 		if(other.tag == "AI_torso")
 		{
 			other.transform.parent.rigidbody.AddExplosionForce((50 + other.transform.parent.rigidbody.velocity.magnitude)*3, transform.position - new Vector3(0,5,0), 20);
 			pulse = true;
-			audio.clip = trampolineSounds[Random.Range(0, trampolineSounds.Length - 1)];
+			audio.clip = trampolineSounds[Random.Range(0, trampolineSounds.Length)];
 			audio.Play();
 		}
 		if(other.tag == "AI_feetBall")
@@ -86,7 +84,7 @@ public class Trampoline : MonoBehaviour {
 			other.rigidbody.AddExplosionForce( (50 + other.rigidbody.velocity.magnitude) * 3, transform.position - new Vector3( 0, 5, 0 ), 20 );
 			print ( (50 + other.rigidbody.velocity.magnitude) * 58 );
 			pulse = true;
-			audio.clip = trampolineSounds[Random.Range(0, trampolineSounds.Length - 1)];
+			audio.clip = trampolineSounds[Random.Range(0, trampolineSounds.Length)];
 			audio.Play();
 		} 
 	}

@@ -125,9 +125,7 @@ public class Weapon : MonoBehaviour {
 				{
 					//soccer mode
 					other.rigidbody.AddForce(dir.normalized*(rigidbody.angularVelocity.magnitude*190));
-					// Random.Range with ints excludes the max, so the last bat sound is never
-					// chosen.
-					audio.clip = batSounds[Random.Range(0,batSounds.Length-1)];
+					audio.clip = batSounds[Random.Range(0,batSounds.Length)];
 					audio.Play();
 				}
 				// Rank goes up only in duel mode and only when DoDamage reports that the hit
@@ -192,7 +190,7 @@ public class Weapon : MonoBehaviour {
 				other.rigidbody.AddForce(dir.normalized*(rigidbody.angularVelocity.magnitude*75));
 				// Requires a RestoreBall component on every object tagged Ball.
 				other.GetComponent<RestoreBall>().HitFace();
-				audio.clip = batSounds[Random.Range(0,batSounds.Length-1)];
+				audio.clip = batSounds[Random.Range(0,batSounds.Length)];
 				audio.Play();
 			}
 			//hit feetBall
@@ -267,7 +265,7 @@ public class Weapon : MonoBehaviour {
 				else
 				{
 					other.rigidbody.AddForce(dir.normalized*(rigidbody.angularVelocity.magnitude*180));
-					audio.clip = batSounds[Random.Range(0,batSounds.Length-1)];
+					audio.clip = batSounds[Random.Range(0,batSounds.Length)];
 					audio.Play();
 				}
 				

@@ -19,7 +19,7 @@ public class landManager : MonoBehaviour {
                 GameObject g = (GameObject) Instantiate(land, new Vector3(i, 0, j), Quaternion.identity);
             }
         }
-        GenerateItem(10, coin);
+        GenerateItem(coins, coin);
 	}
 	
 	// Update is called once per frame

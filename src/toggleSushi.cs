@@ -85,6 +85,7 @@ public class toggleSushi : MonoBehaviour {
 				audio.clip = Camera.main.GetComponent<MenuScreenSetup>().char1sound;
 				settings.selections.P1selected = true;
 				GetComponent<Image>().color = Color.white;
+				SelectCorner();
 			}
 			
 		}
@@ -101,6 +102,7 @@ public class toggleSushi : MonoBehaviour {
 				audio.clip = Camera.main.GetComponent<MenuScreenSetup>().char2sound;
 				settings.selections.P2selected = true;
 				GetComponent<Image>().color = Color.white;
+				SelectCorner();
 			}
 			
 		}
@@ -117,6 +119,7 @@ public class toggleSushi : MonoBehaviour {
 				audio.clip = Camera.main.GetComponent<MenuScreenSetup>().char3sound;
 				settings.selections.P3selected = true;
 				GetComponent<Image>().color = Color.white;
+				SelectCorner();
 			}
 			
 		}
@@ -134,6 +137,7 @@ public class toggleSushi : MonoBehaviour {
 				audio.clip = Camera.main.GetComponent<MenuScreenSetup>().char4sound;
 				settings.selections.P4selected = true;
 				GetComponent<Image>().color = Color.white;
+				SelectCorner();
 			}
 			
 		}
