@@ -282,7 +282,8 @@ namespace UnityEngine {
 		}
 
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map) {
-			for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Transform) && t != typeof(Component); t = t.BaseType) {
+			for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType) {
+				if (t == typeof(MonoBehaviour) || t == typeof(Transform)) continue;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
