@@ -1,12 +1,9 @@
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 // Job 5: the belt toggle cycles green, yellow, white with goal limits 3, 4, 5.
-public class MenuTests {
+public class MenuTests : EngineTest {
 	public MenuTests() {
-		Host.Reset();
 		settings.selections = new settings.Selections();
 	}
 
