@@ -111,6 +111,7 @@ public static class Scenes {
 	static GameObject SoccerLevel() {
 		GameObject level = Level(levels[1]);
 		GameObject displayer = Host.MakePrefab(Make("goalDisplayer", null, typeof(SpriteRenderer)));
+		displayer.GetComponent<SpriteRenderer>().color = Color.clear;
 		GameObject ball = Tagged(At(Make("ball", level.transform, typeof(SphereCollider), typeof(Rigidbody), typeof(RestoreBall)), 0, 6, 0), "Ball");
 		ball.rigidbody.isKinematic = true;
 		RestoreBall restore = ball.GetComponent<RestoreBall>();

@@ -28,13 +28,8 @@ public class ModeTests : EngineTest {
 		return Camera.main.GetComponent<CameraSetup>();
 	}
 
-	// Soccer with every goal marker dimmed, as the displayer prefab would be (the example leaves it white).
 	static CameraSetup Soccer(params int[] players) {
-		CameraSetup s = Match("soccer", Color.white, players);
-		foreach (string g in new string[] { "Goal_right", "Goal_left" }) {
-			foreach (GameObject m in Goal(g).goalImages) m.GetComponent<SpriteRenderer>().color = Color.clear;
-		}
-		return s;
+		return Match("soccer", Color.white, players);
 	}
 
 	static Goal Goal(string name) {
