@@ -302,7 +302,7 @@ public class ModeTests : EngineTest {
 	public void AProjectileCutsAndDemotesOnlyFasterThan15AndTrailsFasterThan12() {
 		CameraSetup s = Match("duel", Color.green, 1, 2);
 		Projectile p = GameObject.Find("projectile").GetComponent<Projectile>();
-		Assert.Equal(Mathf.Sqrt(3), p.rigidbody.mass, 4);
+		Assert.Equal((float)System.Math.Sqrt(3), p.rigidbody.mass, 4);
 		Throw(p, s.P1, 15);
 		Assert.False(s.P1.rigidbody.isKinematic);
 		Assert.Equal(5, p.trailObject.GetComponent<TrailRenderer>().time, 4);

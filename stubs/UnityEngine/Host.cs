@@ -325,7 +325,6 @@ namespace UnityEngine {
 
 	public static class Input {
 		public static bool anyKey { get { return Host.held.Count > 0; } }
-		public static bool GetKey(KeyCode key) { return Host.held.Contains(key.ToString()); }
 		public static bool GetKeyDown(KeyCode key) { return Host.down.Contains(key.ToString()); }
 		public static bool GetKeyUp(KeyCode key) { return Host.up.Contains(key.ToString()); }
 		public static bool GetButton(string buttonName) { return Host.held.Contains(buttonName); }

@@ -103,7 +103,6 @@ namespace UnityEngine {
 	}
 
 	public class GUIText : Behaviour {
-		public string text = "";
 		public Material material = new Material("Font Material");
 	}
 

@@ -168,7 +168,6 @@ namespace UnityEngine {
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
 
 		public void SendMessage(string methodName) {
 			Host.Send(this, methodName, null, false);
@@ -222,7 +221,6 @@ namespace UnityEngine {
 		public Renderer renderer { get { return owner.renderer; } }
 		public Animation animation { get { return owner.animation; } }
 		public GUIText guiText { get { return owner.guiText; } }
-		public Collider collider { get { return owner.collider; } }
 
 		public T GetComponent<T>() where T : Component {
 			return owner.GetComponent<T>();

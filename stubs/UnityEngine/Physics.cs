@@ -51,7 +51,6 @@ namespace UnityEngine {
 
 	public class Collider : Component {
 		public bool isTrigger;
-		public bool enabled = true;
 
 		internal virtual Vector3 Center() {
 			return transform.position;
@@ -105,11 +104,7 @@ namespace UnityEngine {
 	}
 
 	public class Collision {
-		public Collider collider;
 		public GameObject gameObject;
-		public Transform transform;
-		public Rigidbody rigidbody;
-		public Vector3 relativeVelocity;
 	}
 
 	public static class LayerMask {
@@ -135,7 +130,7 @@ namespace UnityEngine {
 			foreach (GameObject g in Host.objects.ToArray()) {
 				if (!g.activeInHierarchy) continue;
 				foreach (Component c in g.components) {
-					if (c is Collider && ((Collider)c).enabled) all.Add((Collider)c);
+					if (c is Collider) all.Add((Collider)c);
 				}
 			}
 			return all;
@@ -178,19 +173,14 @@ namespace UnityEngine {
 				a.gameObject.SendMessage("OnTrigger" + phase, b);
 				b.gameObject.SendMessage("OnTrigger" + phase, a);
 			} else if (phase != "Stay") {
-				a.gameObject.SendMessage("OnCollision" + phase, Contact(b, a));
-				b.gameObject.SendMessage("OnCollision" + phase, Contact(a, b));
+				a.gameObject.SendMessage("OnCollision" + phase, Contact(b));
+				b.gameObject.SendMessage("OnCollision" + phase, Contact(a));
 			}
 		}
 
-		static Collision Contact(Collider other, Collider self) {
+		static Collision Contact(Collider other) {
 			Collision c = new Collision();
-			c.collider = other;
 			c.gameObject = other.gameObject;
-			c.transform = other.transform;
-			c.rigidbody = other.attachedRigidbody;
-			Rigidbody mine = self.attachedRigidbody;
-			c.relativeVelocity = (c.rigidbody != null ? c.rigidbody.velocity : Vector3.zero) - (mine != null ? mine.velocity : Vector3.zero);
 			return c;
 		}
 

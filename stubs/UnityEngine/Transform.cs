@@ -35,11 +35,6 @@ namespace UnityEngine {
 			set { localScl = value; }
 		}
 
-		public Vector3 localEulerAngles {
-			get { return localRot.eulerAngles; }
-			set { localRot = Quaternion.Euler(value); }
-		}
-
 		public Transform parent {
 			get { return parentTransform; }
 			set {
@@ -121,10 +116,6 @@ namespace UnityEngine {
 		}
 
 		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild(int index) {
-			return children[index];
-		}
 
 		public Transform Find(string name) {
 			foreach (Transform child in children) {
