@@ -320,7 +320,6 @@ namespace UnityEngine {
 		public static float time;
 		public static float timeScale = 1;
 		public static float deltaTime { get { return 0.02f; } }
-		public static float fixedDeltaTime { get { return 0.02f; } }
 	}
 
 	public static class Input {

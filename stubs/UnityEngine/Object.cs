@@ -102,10 +102,6 @@ namespace UnityEngine {
 			get { return (Transform)components[0]; }
 		}
 
-		public GameObject gameObject {
-			get { return this; }
-		}
-
 		public bool activeSelf {
 			get { return active; }
 		}
@@ -224,14 +220,6 @@ namespace UnityEngine {
 
 		public T GetComponent<T>() where T : Component {
 			return owner.GetComponent<T>();
-		}
-
-		public Component GetComponent(Type type) {
-			return owner.GetComponent(type);
-		}
-
-		public void SendMessage(string methodName) {
-			owner.SendMessage(methodName);
 		}
 	}
 

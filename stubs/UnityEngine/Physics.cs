@@ -11,8 +11,8 @@ namespace UnityEngine {
 		public bool isKinematic;
 
 		Vector3 Change(Vector3 f, ForceMode mode) {
-			if (mode == ForceMode.Force) return f / mass * Time.fixedDeltaTime;
-			if (mode == ForceMode.Acceleration) return f * Time.fixedDeltaTime;
+			if (mode == ForceMode.Force) return f / mass * Time.deltaTime;
+			if (mode == ForceMode.Acceleration) return f * Time.deltaTime;
 			if (mode == ForceMode.Impulse) return f / mass;
 			return f;
 		}
