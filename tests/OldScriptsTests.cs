@@ -238,10 +238,10 @@ public class OldScriptsTests : EngineTest {
 		dynamic c = Charger<Controls3>("Untagged", new Color(0.2f, 0.5f, 0.5f));
 		Host.Tick();
 		Assert.True(c.grounded);
-		c.SendMessage("pressed");
+		c.gameObject.SendMessage("pressed");
 		Host.Tick(12);
 		Assert.Equal(0.44f, c.torso.renderer.material.color.r, 3);
-		c.SendMessage("notpressed");
+		c.gameObject.SendMessage("notpressed");
 		Host.Tick();
 		Assert.Equal(3f, c.sword.rigidbody.velocity.z, 3);
 		Assert.Equal(18f, c.rigidbody.velocity.y, 3);
