@@ -199,7 +199,7 @@ namespace UnityEngine {
 			foreach (MonoBehaviour b in Behaviours(root, false)) {
 				if (!b.awoken && !b.destroyed) {
 					b.awoken = true;
-					Invoke(b, "Awake", null, false);
+					Invoke(b, "Awake", null);
 				}
 			}
 		}
@@ -209,20 +209,20 @@ namespace UnityEngine {
 			if (b.destroyed || !b.enabled || !b.gameObject.activeInHierarchy) return;
 			if (!b.started) {
 				b.started = true;
-				Invoke(b, "Start", null, false);
+				Invoke(b, "Start", null);
 			}
-			if (message != "Start") Invoke(b, message, null, false);
+			if (message != "Start") Invoke(b, message, null);
 		}
 
-		internal static void Send(GameObject g, string message, object value, bool hasValue) {
+		internal static void Send(GameObject g, string message, object value) {
 			if (g.isPrefab) return;
 			foreach (Component c in g.components.ToArray()) {
 				MonoBehaviour b = c as MonoBehaviour;
-				if (b != null && b.enabled && g.activeInHierarchy) Invoke(b, message, value, hasValue);
+				if (b != null && b.enabled && g.activeInHierarchy) Invoke(b, message, value);
 			}
 		}
 
-		static void Invoke(MonoBehaviour b, string message, object value, bool hasValue) {
+		static void Invoke(MonoBehaviour b, string message, object value) {
 			MethodInfo m = Method(b.GetType(), message);
 			if (m == null) return;
 			object[] args = m.GetParameters().Length == 0 ? null : new object[] { value };

@@ -166,11 +166,11 @@ namespace UnityEngine {
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 
 		public void SendMessage(string methodName) {
-			Host.Send(this, methodName, null, false);
+			Host.Send(this, methodName, null);
 		}
 
 		public void SendMessage(string methodName, object value) {
-			Host.Send(this, methodName, value, true);
+			Host.Send(this, methodName, value);
 		}
 
 		public static GameObject Find(string name) {
