@@ -138,6 +138,7 @@ public static class Scenes {
 		Tagged(At(Make("AI_spawner1", level.transform), -6, 1, 0), "AI_spawner1");
 		Tagged(At(Make("AI_spawner1", level.transform), 6, 1, 0), "AI_spawner1");
 		Tagged(At(Make("tupperware", level.transform, typeof(BoxCollider), typeof(Rigidbody), typeof(TupperwareInitializer)), 20, 1, 0), "Tupperware");
+		Tagged(At(Make("strawberry", level.transform, typeof(Rigidbody), typeof(SphereCollider)), 20, 10, 0), "hangingBall");
 		return Host.MakePrefab(level);
 	}
 

@@ -448,9 +448,10 @@ public class CameraSetup : MonoBehaviour {
 				Camera.main.GetComponent<CameraSetup>().P4.SetActive(false);
 			}
 			this.audio.Play();
-			// Restores normal speed, since a match can end mid slow-motion with timeScale near
-			// 0.4.
+			// Restores normal speed and leaves the slow-down phase, since a match can end mid
+			// slow-motion with timeScale near 0.4.
 			Time.timeScale = 1f;
+			bulletTimePhase = "SpeedUp";
 			P1button.SetActive(false);
 			P2button.SetActive(false);
 			P3button.SetActive(false);

@@ -101,7 +101,8 @@ public class Controls5_twoButtonTest : MonoBehaviour
 	{
 		cameraSetup = Camera.main.GetComponent<CameraSetup> ();
 		
-		marker = (GameObject)Instantiate (markerPrefab, cameraSetup.whiteBeltGm.position + new Vector3(markerX, markerY, 0), Quaternion.identity);
+		Transform startBeltGm = settings.selections.startBelt == Color.green ? cameraSetup.greenBeltGm : settings.selections.startBelt == Color.yellow ? cameraSetup.yellowBeltGm : cameraSetup.whiteBeltGm;
+		marker = (GameObject)Instantiate (markerPrefab, startBeltGm.position + new Vector3(markerX, markerY, 0), Quaternion.identity);
 		charSound = cameraSetup.playerSounds [playerNumber];
 		swordSounds = cameraSetup.swordSounds;
 		hitSounds = cameraSetup.hitSounds;

@@ -299,11 +299,7 @@ public class MatchTests : EngineTest {
 		CameraSetup setup = Play("candy", "noTeams", 1);
 		GameObject sword = C(setup.P1).sword;
 		GameObject tupperware = GameObject.FindGameObjectWithTag("Tupperware");
-		GameObject strawberry = new GameObject("strawberry");
-		strawberry.tag = "hangingBall";
-		strawberry.AddComponent<Rigidbody>();
-		strawberry.AddComponent<SphereCollider>();
-		strawberry.transform.position = new Vector3(20, 10, 90);
+		GameObject strawberry = GameObject.FindGameObjectWithTag("hangingBall");
 		GameObject piece = new GameObject("piece");
 		piece.tag = "flyingPiece";
 		piece.AddComponent<BoxCollider>();
@@ -398,13 +394,15 @@ public class MatchTests : EngineTest {
 		Assert.False(p1.rigidbody.isKinematic);
 	}
 
-	// Job 13: a kill at red turns black and ends the match: players and buttons hidden, win and lose panels.
+	// Job 13: the marker starts on the start belt's column; a kill at red turns black and ends the match: players and buttons hidden, win and lose panels.
 	[Fact]
 	public void AKillAtRedEndsTheMatch() {
 		CameraSetup setup = Open("duel", "noTeams", 1, 2);
-		settings.selections.startBelt = Color.red;
+		settings.selections.startBelt = Color.green;
 		Close();
 		GameObject p1 = setup.P1, p2 = setup.P2;
+		Assert.True(Near(Marker(C(p1), setup.greenBeltGm), C(p1).marker.transform.position));
+		C(p1).belt.material.color = Color.red;
 		p1.transform.position = new Vector3(-9, 1, 90);
 		p2.transform.position = new Vector3(0, 1, 90);
 		Hit(C(p1).sword, p2.transform.position + chest);
@@ -449,7 +447,7 @@ public class MatchTests : EngineTest {
 		Assert.Equal(2 * (Screen.width / 340), end.P1wins.transform.position.x - end.P3wins.transform.position.x);
 	}
 
-	// Job 18: BulletTime slows to 0.4 and comes back; EndBulletTime ends the match after its time, or at once in a slow motion.
+	// Job 18: BulletTime slows to 0.4 and comes back; EndBulletTime ends the match after its time, or at once in a slow motion, and time then stays normal.
 	[Fact]
 	public void BulletTimeSlowsToFourTenthsAndComesBack() {
 		CameraSetup setup = Play("duel", "noTeams", 1, 2);
@@ -470,6 +468,8 @@ public class MatchTests : EngineTest {
 		setup.BulletTime(1);
 		setup.EndBulletTime(5);
 		Assert.True(setup.endScreen.activeSelf);
+		Host.Tick(40);
+		Assert.Equal(1, Time.timeScale);
 	}
 
 	// Job 19: the rotators step through four angles and save the layout; the next match restores it.
