@@ -448,8 +448,8 @@ public class CameraSetup : MonoBehaviour {
 				Camera.main.GetComponent<CameraSetup>().P4.SetActive(false);
 			}
 			this.audio.Play();
-			// Restores normal speed and leaves the slow-down phase, since a match can end mid
-			// slow-motion with timeScale near 0.4.
+			// Restores normal speed for good, since a match can end mid slow-motion with timeScale
+			// near 0.4: at scale 1 the "SpeedUp" phase stays, so no slow-down runs or starts again.
 			Time.timeScale = 1f;
 			bulletTimePhase = "SpeedUp";
 			P1button.SetActive(false);
