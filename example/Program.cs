@@ -102,7 +102,7 @@ public static class Program {
 	}
 
 	// Ticks until the scene of that index is loaded; the number of frames it took.
-	static int TickUntil(int level) {
+	public static int TickUntil(int level) {
 		int frames = 0;
 		while (Application.loadedLevel != level && frames < 1000) {
 			Host.Tick();

@@ -14,15 +14,6 @@ public class MenuTests : EngineTest {
 		return GameObject.Find(name).GetComponent<T>();
 	}
 
-	static int TickUntil(int level) {
-		int frames = 0;
-		while (Application.loadedLevel != level && frames < 200) {
-			Host.Tick();
-			frames++;
-		}
-		return frames;
-	}
-
 	static void AssertRect(float x, float y, float width, float height) {
 		Rect r = Camera.main.rect;
 		Assert.Equal(new float[] { x, y, width, height }, new float[] { r.x, r.y, r.width, r.height }, (a, b) => System.Math.Abs(a - b) < 0.001f);
@@ -248,10 +239,10 @@ public class MenuTests : EngineTest {
 		Assert.True(transition.audio.isPlaying);
 		Host.Tick(40);
 		Assert.Equal(0, Application.loadedLevel);
-		Assert.InRange(TickUntil(1), 1, 20);
+		Assert.InRange(Program.TickUntil(1), 1, 20);
 		Assert.True(music);
 		GameObject.FindGameObjectWithTag("Transition").GetComponent<Transition>().GoToScene("s1");
-		TickUntil(2);
+		Program.TickUntil(2);
 		Assert.False(music);
 	}
 
@@ -306,7 +297,7 @@ public class MenuTests : EngineTest {
 		Assert.Null(GameObject.Find("duelLevels") ?? GameObject.Find("soccerLevels") ?? GameObject.Find("candyLevels"));
 		Get<SelectLevel>("kingLevelButton").Pressed();
 		Assert.Same(Resources.Load("king_level_1"), settings.selections.level);
-		Assert.InRange(TickUntil(2), 40, 60);
+		Assert.InRange(Program.TickUntil(2), 40, 60);
 		Host.LoadScene("LevelsMenu");
 		Host.Tick();
 		Get<BackButton>("BackButton").Pressed();
