@@ -6,6 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Controls : MonoBehaviour {
 	public bool grounded = false;
+	bool spaceReleased = false;
 	// Use this for initialization
 	void Start () {
 	
@@ -13,10 +14,14 @@ public class Controls : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-
+		// The release is read once per frame here and acted on at the next physics step.
+		if(Input.GetKeyUp(KeyCode.Space)){
+			spaceReleased = true;
+		}
 	}
 	void FixedUpdate(){
-		if(Input.GetKeyUp(KeyCode.Space)){
+		if(spaceReleased){
+			spaceReleased = false;
 			if (!grounded) {
 				rigidbody.AddRelativeTorque(new Vector3(0,0,3500));
 			} else {

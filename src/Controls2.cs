@@ -13,6 +13,7 @@ public class Controls2 : MonoBehaviour {
 	
 	public GameObject hitMarker;
 	public string button;
+	bool buttonReleased = false;
 	// Use this for initialization
 	void Start () {
 		startColor = torso.renderer.material.color;
@@ -20,11 +21,15 @@ public class Controls2 : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-
+		// The release is read once per frame here and acted on at the next physics step.
+		if(Input.GetButtonUp(button)){
+			buttonReleased = true;
+		}
 	}
 	void FixedUpdate(){
 		//SWIPE ATTACK
-		if(Input.GetButtonUp(button)){
+		if(buttonReleased){
+			buttonReleased = false;
 			if (grounded) {
 				leftHand.rigidbody.AddForce(torso.transform.forward * 50f);
 			}

@@ -18,6 +18,7 @@ public class ControlsSafeCopy : MonoBehaviour {
 	
 	bool buttonHeld;
 	bool buttonHeldLastFrame;
+	bool buttonReleased;
 	
 	public int spinForce;
 	public int torqueTime;
@@ -27,7 +28,10 @@ public class ControlsSafeCopy : MonoBehaviour {
 	}
 	
 	void Update () {
-		
+		// The release is read once per frame here and acted on at the next physics step.
+		if (Input.GetButtonUp (button)){
+			buttonReleased = true;
+		}
 	}
 	
 	public void pressed () {
@@ -74,7 +78,8 @@ public class ControlsSafeCopy : MonoBehaviour {
 		
 		// Input.GetButtonUp repeats the release handling, so one real release can trigger the spin
 		// twice in the same step.
-		if (Input.GetButtonUp (button)){
+		if (buttonReleased){
+			buttonReleased = false;
 			
 			
 			torqueTime = 3;

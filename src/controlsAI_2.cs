@@ -148,14 +148,13 @@ public class controlsAI_2 : MonoBehaviour {
 		case "Stand":
 			standTime--;
 			if(standTime < 0) {
-				// The target is pushed toward positive values while x is below 25 and toward
-				// negative values while x is above -22; between -22 and 25 both rules apply, so
-				// the value ends up negative.
+				// The target is pushed toward positive values while x is below -22 and toward
+				// negative values while x is above 25; between them it keeps its random sign.
 				float newTargetAngle = Random.Range(-0.15f, 0.15f);
-				if(transform.position.x < 25 && newTargetAngle < 0) {
+				if(transform.position.x < -22 && newTargetAngle < 0) {
 					newTargetAngle *= -1;
 				}
-                if (transform.position.x > -22 && newTargetAngle > 0)
+                if (transform.position.x > 25 && newTargetAngle > 0)
                 {
 					newTargetAngle *= -1;
 				}

@@ -224,7 +224,6 @@ public class ModeTests : EngineTest {
 		ai.standTime = 0;
 		Think(ai);
 		Assert.Equal("Jump", ai.AImode);
-		Assert.InRange(ai.targetAngle, -0.15f, 0f);
 		Host.Tick(8);
 		Assert.True(ai.transform.localScale.y < 0.99f);
 		for (int i = 0; i < 200 && ai.AImode == "Jump"; i++) Host.Tick();

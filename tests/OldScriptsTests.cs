@@ -181,7 +181,7 @@ public class OldScriptsTests : EngineTest {
 		});
 		Host.Press(KeyCode.Space);
 		Host.Release(KeyCode.Space);
-		Host.Tick();
+		Host.Tick(2);
 		Assert.Equal(70f, c.rigidbody.angularVelocity.z, 3);
 		Assert.Equal(0f, c.rigidbody.velocity.z);
 		c.transform.position = new Vector3(0, 0.8f, 0);
@@ -189,7 +189,7 @@ public class OldScriptsTests : EngineTest {
 		Assert.True(c.grounded);
 		Host.Press(KeyCode.Space);
 		Host.Release(KeyCode.Space);
-		Host.Tick();
+		Host.Tick(2);
 		Assert.Equal(70f, c.rigidbody.velocity.z, 3);
 		Assert.Equal(70f, c.rigidbody.angularVelocity.z, 3);
 		c.transform.position = new Vector3(0, 5, 0);
@@ -227,7 +227,7 @@ public class OldScriptsTests : EngineTest {
 		Assert.Equal(18f, c.jumpForce, 3);
 		Assert.Equal(0.44f, c.torso.renderer.material.color.r, 3);
 		Host.Release("Fire1");
-		Host.Tick();
+		Host.Tick(2);
 		Assert.Equal(18f, c.rigidbody.velocity.y, 3);
 		Assert.Equal(6f, c.leftHand.rigidbody.velocity.z, 3);
 		Assert.Equal(new Color(0.2f, 0.5f, 0.5f), c.torso.renderer.material.color);
@@ -259,7 +259,7 @@ public class OldScriptsTests : EngineTest {
 		Assert.Equal(0.3f, charged.g, 4);
 		Assert.Equal(0.6f, charged.b, 4);
 		Host.Release("Fire1");
-		Host.Tick();
+		Host.Tick(2);
 		Assert.Equal(new Color(0.1f, 0.3f, 0.6f, 1f), c.torso.renderer.material.color);
 		Assert.Equal(4f, c.sword.rigidbody.velocity.z, 3);
 	}
