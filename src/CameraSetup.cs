@@ -283,7 +283,7 @@ public class CameraSetup : MonoBehaviour {
 
 		if(settings.selections.gameMode == "duel" || settings.selections.gameMode == "candy"){
 			//random spawnpoint
-			int rand = Mathf.FloorToInt(Random.Range(0, spawnPoints.Count));
+			int rand = Random.Range(0, spawnPoints.Count);
 			Vector3 temp = spawnPoints[rand].transform.position;
 			spawnPoints.RemoveAt(rand);
 			return temp;

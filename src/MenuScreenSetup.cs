@@ -13,7 +13,7 @@ public class MenuScreenSetup : MonoBehaviour {
         // the menu loads again.
         if (GameObject.FindGameObjectWithTag("menuMusicPlayer") == null)
         {
-            GameObject g = (GameObject)Instantiate(menuMusicPlayerPrefab, new Vector3(0, 0, 0), Quaternion.identity);
+            Instantiate(menuMusicPlayerPrefab, new Vector3(0, 0, 0), Quaternion.identity);
         }
 
         // Locks landscape-left with all autorotation off, so the viewport math below stays valid.

@@ -75,11 +75,9 @@ public class Projectile : MonoBehaviour {
 
                 collision.gameObject.rigidbody.AddForce( relativePos.normalized * ( rigidbody.angularVelocity.magnitude * 100 ) );
 
-                bool  taked = false;
-
                                 Instantiate ( riceEffect, trailObject.transform.position, Quaternion.identity );
 
-                                taked = collision.gameObject.GetComponent<controlsAI_2>().DoDamage( collision.gameObject.transform.position + Vector3.up );
+                                collision.gameObject.GetComponent<controlsAI_2>().DoDamage( collision.gameObject.transform.position + Vector3.up );
 
 
             }
@@ -90,11 +88,9 @@ public class Projectile : MonoBehaviour {
 
                                 collision.gameObject.transform.parent.rigidbody.AddForce( relativePos.normalized * ( rigidbody.angularVelocity.magnitude * 100 ) );
 
-                                bool  taked = false;
-
                                 Instantiate ( riceEffect, trailObject.transform.position, Quaternion.identity );
 
-                                taked = collision.gameObject.transform.parent.gameObject.GetComponent<controlsAI_2>().DoDamage( collision.gameObject.transform.position );
+                                collision.gameObject.transform.parent.gameObject.GetComponent<controlsAI_2>().DoDamage( collision.gameObject.transform.position );
 
             
                         }

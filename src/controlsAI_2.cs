@@ -160,8 +160,8 @@ public class controlsAI_2 : MonoBehaviour {
 				}
 				targetAngle = newTargetAngle;
 
-				standTime = (int) Random.Range(45, 135);
-				desiredJumpTicks = (int) Random.Range(15, 30);
+				standTime = Random.Range(45, 135);
+				desiredJumpTicks = Random.Range(15, 30);
 				// A jump starts only when grounded; while swinging the sword, only about 40% of
 				// chances lead to a jump.
 				if(grounded) {
@@ -170,7 +170,7 @@ public class controlsAI_2 : MonoBehaviour {
 						if(sPercent < 0.4f) {
 							AImode = "Jump";
 						} else {
-							standTime = (int) Random.Range(45, 135);
+							standTime = Random.Range(45, 135);
 						}
 					} else {
 						AImode = "Jump";
@@ -238,8 +238,7 @@ public class controlsAI_2 : MonoBehaviour {
 			spinForce = Random.Range (0, 100);
 			sword.rigidbody.AddForce (sword.transform.forward * -spinForce);
 			if(audio.isPlaying == false) {
-				int temp = Random.Range(0, swordSounds.Length);
-				audio.clip = swordSounds[temp];
+				audio.clip = swordSounds[Random.Range(0, swordSounds.Length)];
 				audio.Play();
 			}
 			// The opposing torque depends on which half of the z rotation the body is in, keeping

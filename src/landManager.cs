@@ -16,7 +16,7 @@ public class landManager : MonoBehaviour {
         for(int i = 0; i < landWidth; i++){
             for (int j = 0; j < landHeight; j++)
             {
-                GameObject g = (GameObject) Instantiate(land, new Vector3(i, 0, j), Quaternion.identity);
+                Instantiate(land, new Vector3(i, 0, j), Quaternion.identity);
             }
         }
         GenerateItem(coins, coin);
