@@ -3,7 +3,7 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-// Jobs 9 to 13 and 18 to 20: the match (s1).
+// The match (s1).
 public class MatchTests : EngineTest {
 	static readonly Vector3 chest = new Vector3(0, 1.6f, 0);
 	static readonly Vector3 feet = new Vector3(0, -1.2f, 0);
@@ -74,7 +74,7 @@ public class MatchTests : EngineTest {
 		return beltGm.position + new Vector3(c.markerX, c.markerY, 0);
 	}
 
-	// Job 9: the level, its spawn points and the camera fitted at load; a key closes the tutorial and spawns the players.
+	// The level, its spawn points and the camera fitted at load; a key closes the tutorial and spawns the players.
 	[Fact]
 	public void AKeyClosesTheTutorialAndSpawnsThePlayersOnTheirCorners() {
 		Host.SetScreen(1600, 800);
@@ -140,7 +140,7 @@ public class MatchTests : EngineTest {
 		Assert.True(GameObject.Find("duel_level_2"));
 	}
 
-	// Job 10: a key tap dashes and pushes the sword; P2's corner (left-down) button held squashes and turns, let go jumps.
+	// A key tap dashes and pushes the sword; P2's corner (left-down) button held squashes and turns, let go jumps.
 	[Fact]
 	public void KeysAndCornerButtonsDashChargeAndJump() {
 		CameraSetup setup = Play("duel", "noTeams", 2, 1);
@@ -206,7 +206,7 @@ public class MatchTests : EngineTest {
 		Assert.Equal(Vector3.zero, p1.rigidbody.velocity);
 	}
 
-	// Job 11: in duel a sword on another torso knocks it back, cuts it and ranks its owner up.
+	// In duel a sword on another torso knocks it back, cuts it and ranks its owner up.
 	[Fact]
 	public void ASwordOnATorsoInDuelCutsAndRanksUp() {
 		CameraSetup setup = Play("duel", "noTeams", 1, 2);
@@ -316,7 +316,7 @@ public class MatchTests : EngineTest {
 		Assert.False(piece);
 	}
 
-	// Job 12: a kill drops two parts, flying pieces at 60 steps, gone at 120; 3 s on, back at the point farthest off.
+	// A kill drops two parts, flying pieces at 60 steps, gone at 120; 3 s on, back at the point farthest off.
 	[Fact]
 	public void AKillRespawnsThreeSecondsLaterAtTheFarthestPoint() {
 		CameraSetup setup = Play("duel", "noTeams", 1, 2);
@@ -394,7 +394,7 @@ public class MatchTests : EngineTest {
 		Assert.False(p1.rigidbody.isKinematic);
 	}
 
-	// Job 13: the marker starts on the start belt's column; a kill at red turns black and ends the match: players and buttons hidden, win and lose panels.
+	// The marker starts on the start belt's column; a kill at red turns black and ends the match: players and buttons hidden, win and lose panels.
 	[Fact]
 	public void AKillAtRedEndsTheMatch() {
 		CameraSetup setup = Open("duel", "noTeams", 1, 2);
@@ -447,7 +447,7 @@ public class MatchTests : EngineTest {
 		Assert.Equal(2 * (Screen.width / 340), end.P1wins.transform.position.x - end.P3wins.transform.position.x);
 	}
 
-	// Job 18: BulletTime slows to 0.4 and comes back; EndBulletTime ends the match after its time, or at once in a slow motion, and time then stays normal.
+	// BulletTime slows to 0.4 and comes back; EndBulletTime ends the match after its time, or at once in a slow motion, and time then stays normal.
 	[Fact]
 	public void BulletTimeSlowsToFourTenthsAndComesBack() {
 		CameraSetup setup = Play("duel", "noTeams", 1, 2);
@@ -472,7 +472,7 @@ public class MatchTests : EngineTest {
 		Assert.Equal(1, Time.timeScale);
 	}
 
-	// Job 19: the rotators step through four angles and save the layout; the next match restores it.
+	// The rotators step through four angles and save the layout; the next match restores it.
 	[Fact]
 	public void RotatorsStepThroughFourAnglesAndTheLayoutIsRestored() {
 		CameraSetup setup = Open("duel", "noTeams", 1, 2, 3, 4);
@@ -502,7 +502,7 @@ public class MatchTests : EngineTest {
 		Assert.Equal(25, setup.P4button.transform.eulerAngles.z, 0.01);
 	}
 
-	// Job 20: Escape on the end screen shows the cursor, resets the time scale, goes to SetupMenu by the transition.
+	// Escape on the end screen shows the cursor, resets the time scale, goes to SetupMenu by the transition.
 	[Fact]
 	public void EscapeOnTheEndScreenGoesBackToTheMenu() {
 		CameraSetup setup = Play("duel", "noTeams", 1, 2);

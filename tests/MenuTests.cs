@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 to 8: the SetupMenu and LevelsMenu scenes of the example, driven as the engine and the UI would.
+// The SetupMenu and LevelsMenu scenes of the example, driven as the engine and the UI would.
 public class MenuTests : EngineTest {
 	static void Menu() {
 		Scenes.Register();

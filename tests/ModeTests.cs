@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 14 to 17: soccer (Goal, RestoreBall), king (SushiVisibility, OutOfView), the candy AI and the level pieces.
+// Soccer (Goal, RestoreBall), king (SushiVisibility, OutOfView), the candy AI and the level pieces.
 public class ModeTests : EngineTest {
 	static readonly string[] corners = { "leftDownCorner", "rightDownCorner", "leftUpCorner", "rightUpCorner" };
 

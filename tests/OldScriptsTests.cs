@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 21 and 22: the scripts in no scene (start, GUIText_Color, landManager) and the older controllers.
+// The scripts in no scene (start, GUIText_Color, landManager) and the older controllers.
 public class OldScriptsTests : EngineTest {
 	public OldScriptsTests() {
 		settings.selections = new settings.Selections();
