@@ -76,8 +76,8 @@ public class ControlsSafeCopy : MonoBehaviour {
 			rigidbody.angularDrag += 1;
 		}
 		
-		// Input.GetButtonUp repeats the release handling, so one real release can trigger the spin
-		// twice in the same step.
+		// The GetButtonUp release read in Update repeats the release handling above, so one real
+		// release can trigger the spin twice in the same step.
 		if (buttonReleased){
 			buttonReleased = false;
 			
